@@ -22,6 +22,10 @@ public class App_Top_Root : MonoBehaviour {
 		// Make sure we have a place to put splash and game loading coroutines
 		Application.DontDestroyOnLoad(gameObject);
 		
+		FileIO_script.SynchronousAwake();
+		GB.pingHome = (FileIO_script.GetPingModeOnFile() == 1);
+		GameResolutions_script.initialDesktopResolution = Screen.currentResolution;
+		
 		// Initialize some objects
 		preGameSplash = new PreGameSplash();
 		postGameSplash = new PostGameSplash();

@@ -29,10 +29,9 @@ public class AttenuateScratch_script : MonoBehaviour {
 	public Material scratchMaterialOcclusionMap;
 	
 	/// <summary>
-	/// Must be filled before the first Update with hero and material set, or the loop throws on
-	/// null.
+	/// The level's shadow volumes (AVA), handed in by the level; empty leaves the hero fully lit.
 	/// </summary>
-	protected static System.Collections.ArrayList AVAList;
+	public static System.Collections.ArrayList AVAList = new System.Collections.ArrayList();
 	
 	protected static float timeOutOfLava;
 	
