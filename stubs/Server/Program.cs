@@ -8,7 +8,7 @@ using System.Buffers.Binary;
 using Microsoft.AspNetCore.Builder;
 using Microsoft.AspNetCore.Http;
 
-WebApplication app = WebApplication.Create();
+WebApplication app = WebApplication.Create(new[] { "--Logging:LogLevel:Microsoft.AspNetCore=Warning" });
 app.Urls.Add("http://127.0.0.1:" + args[0]);
 app.Run(async context =>
 {
