@@ -19,9 +19,10 @@ public class OptionsSlider_script : MonoBehaviour
 			Resolution r = GameResolutions_script.GetResolution(i, wide);
 			float dx = r.width - Screen.width;
 			float dy = r.height - Screen.height;
-			if (dx * dx + dy * dy < closest)
+			float distance = dx * dx + dy * dy;
+			if (distance < closest)
 			{
-				closest = dx * dx + dy * dy;
+				closest = distance;
 				x = r.width;
 				y = r.height;
 			}

@@ -24,6 +24,7 @@ namespace UnityEngine
 					if (t == go.transform)
 					{
 						Engine.objects.Remove(other);
+						break;
 					}
 				}
 			}
