@@ -217,10 +217,10 @@ public class FileIO_script : MonoBehaviour
             return false;
         }
         
-        // Checks 1..12, including 1 and 10, which are not on the map. Those must also be finished
-        // or skipped for this to be true.
-        for (int t = 1; t <= 12; t++)
+        // Walks the map order, as GetLowestIncompleteTimeser does: 1 and 10 are not on the map.
+        for (int idx = 0; idx < 10; idx++)
         {
+            int t = currentGame.timeserOrder[idx];
             if (currentGame.timeserStats[t-1].finished == 0 && currentGame.timeserStats[t-1].skip == 0)
             {
                 return false;

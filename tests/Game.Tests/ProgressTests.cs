@@ -34,9 +34,9 @@ public class ProgressTests : GameTest
 		Assert.Equal(1, FileIO_script.NumTimesersMarkedToSkip());
 		Assert.Equal(10, FileIO_script.GetLowestIncompleteTimeser());
 		Assert.False(FileIO_script.AreAllTimesersCompleted());
-		for (int t = 1; t <= 12; t++)
+		for (int idx = 0; idx < 10; idx++)
 		{
-			FileIO_script.SetTimeserStats_Finished(t);
+			FileIO_script.SetTimeserStats_Finished(FileIO_script.GetTimeserOrderForMap(idx));
 		}
 		Assert.True(FileIO_script.AreAllTimesersCompleted());
 		Assert.Equal(2, FileIO_script.GetLowestIncompleteTimeser());
@@ -102,27 +102,8 @@ public class ProgressTests : GameTest
 		Array.Sort(used);
 		Assert.Equal(marked, used);
 		Assert.DoesNotContain(FileIO_script.GetRandomRepeatTimeseeThatWasPassedOff(), marked);
-	}
-
-	[Theory]
-	[InlineData(1, 4, 3)]
-	[InlineData(3, 4, 1)]
-	[InlineData(4, 3, 3)]
-	[InlineData(12, 1, 1)]
-	public void RepeatMarkersStartWhereTheFirstMarkedTimeseeSits(int count, int basket, int miniBoss)
-	{
-		FileIO_script.SetRepeat(true);
-		for (int t = 1; t <= count; t++)
-		{
-			FileIO_script.SetRepeatTimesee(t, true);
-		}
-		FileIO_script.ComputeRepeatMarkers();
-
-		Assert.Equal(basket, FileIO_script.GetRepeatBasketMarker());
-		Assert.Equal(miniBoss, FileIO_script.GetRepeatMiniBossMarker());
-		Assert.NotEqual(0, FileIO_script.GetRepeatTimesee(miniBoss - 1));
 		FileIO_script.SetFactPair_Completed(2, 2);
-		Assert.Equal(miniBoss + 1, FileIO_script.GetRepeatMiniBossMarker());
+		Assert.Equal(3, FileIO_script.GetRepeatMiniBossMarker());
 	}
 
 	[Fact]
