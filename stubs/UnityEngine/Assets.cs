@@ -24,14 +24,10 @@ namespace UnityEngine
 			pixels = new byte[width * height * 3];
 		}
 
-		/// <summary>Copies a region of the screen; nothing is rendered here, so the screen is black.</summary>
+		/// <summary>Copies a region of the screen; nothing is rendered here, so the screen is black,
+		/// as the texture's pixels already are.</summary>
 		public void ReadPixels(Rect source, int destX, int destY)
 		{
-			for (int y = destY; y < Math.Min(height, destY + (int)source.height); y++)
-			{
-				int from = (y * width + destX) * 3;
-				Array.Clear(pixels, from, Math.Min(width - destX, (int)source.width) * 3);
-			}
 		}
 
 		public void Apply()

@@ -80,8 +80,7 @@ namespace UnityEngine
 		/// <summary>Blends a into b by t, clamped to 0..1.</summary>
 		public static Color Lerp(Color a, Color b, float t)
 		{
-			t = Math.Clamp(t, 0.0f, 1.0f);
-			return new Color(a.r + (b.r - a.r) * t, a.g + (b.g - a.g) * t, a.b + (b.b - a.b) * t, a.a + (b.a - a.a) * t);
+			return new Color(Mathf.Lerp(a.r, b.r, t), Mathf.Lerp(a.g, b.g, t), Mathf.Lerp(a.b, b.b, t), Mathf.Lerp(a.a, b.a, t));
 		}
 
 		public override string ToString()
