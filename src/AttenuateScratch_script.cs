@@ -33,9 +33,9 @@ public class AttenuateScratch_script : MonoBehaviour {
 	/// </summary>
 	public static System.Collections.ArrayList AVAList = new System.Collections.ArrayList();
 	
-	protected static float timeOutOfLava;
+	protected static float timeOutOfLava = 1.0f;
 	
-	protected static float timePlayedSteamSound;
+	protected static float timePlayedSteamSound = -1.0f;
 	
 	// Update is called once per frame
 	public void Update () {
@@ -158,7 +158,8 @@ public class AttenuateScratch_script : MonoBehaviour {
 		}
 		
 		// Fades _Diffuse from red back to the shadow grey over the first second out of lava, with
-		// particles held on throughout. Example: half a second out gives halfway.
+		// particles held on throughout unless the hero has died. Example: half a second out gives
+		// halfway.
 		if (timeOutOfLava < 1.0f) {
 			float temp = timeOutOfLava / 1.0f;
 			
@@ -174,7 +175,7 @@ public class AttenuateScratch_script : MonoBehaviour {
 			
 			scratchMaterial.SetColor("_Diffuse",Color.Lerp(min,max,temp));
 			
-			if (WalkScratch_script.scratchParticleEmitter != null) {
+			if (WalkScratch_script.scratchParticleEmitter != null && !WalkScratch_script.blasted) {
 				WalkScratch_script.scratchParticleEmitter.gameObject.active = true;
 				WalkScratch_script.scratchParticleEmitter.emit = true;
 				WalkScratch_script.scratchParticleEmitter.minEmission = 30.0f;

@@ -968,7 +968,7 @@ public class FileIO_script : MonoBehaviour
         {
             currentPathAndFilename = string.Copy(pathAndFilename);
 
-            StreamReader streamReader = File.OpenText(pathAndFilename);
+            using StreamReader streamReader = File.OpenText(pathAndFilename);
             
             string version = streamReader.ReadLine();
             
@@ -1240,8 +1240,9 @@ public class FileIO_script : MonoBehaviour
         }
         catch
         {
-            // Any parse or I/O failure lands here. currentGame may already hold a partly filled
-            // game, and the reader is not closed on this path.
+            // Any parse or I/O failure lands here. A partly filled game is dropped, so it is neither
+            // played nor saved over the file.
+            currentGame = null;
             GB.Err(1,"could not load game [" + pathAndFilename + "]");
         }
     }
@@ -1972,7 +1973,7 @@ public class FileIO_script : MonoBehaviour
         
         try
         {
-            StreamReader streamReader = File.OpenText(pathAndFilename);
+            using StreamReader streamReader = File.OpenText(pathAndFilename);
             
             string version = streamReader.ReadLine();
             

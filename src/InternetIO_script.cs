@@ -286,8 +286,7 @@ public class InternetIO_script : MonoBehaviour
 		_PostOptions(options);
 	}
 	/// <summary>
-	/// Volume and brightness are floats, so ToString uses the current culture; some locales write a
-	/// comma as the decimal separator.
+	/// Volume and brightness are floats, written with a decimal point whatever the culture.
 	/// </summary>
 	protected static void _PostOptions(GameOptions options)
 	{
@@ -299,8 +298,8 @@ public class InternetIO_script : MonoBehaviour
 			form.AddField(GetKeywordStrings(PostKeywordEnum.WINDOW),options.window);
 			form.AddField(GetKeywordStrings(PostKeywordEnum.ASPECT),options.aspect);
 			form.AddField(GetKeywordStrings(PostKeywordEnum.CAMERA),options.camera);
-			form.AddField(GetKeywordStrings(PostKeywordEnum.VOLUME),options.volume.ToString());
-            form.AddField(GetKeywordStrings(PostKeywordEnum.BRIGHTNESS), options.brightness.ToString());
+			form.AddField(GetKeywordStrings(PostKeywordEnum.VOLUME),options.volume.ToString(System.Globalization.CultureInfo.InvariantCulture));
+            form.AddField(GetKeywordStrings(PostKeywordEnum.BRIGHTNESS), options.brightness.ToString(System.Globalization.CultureInfo.InvariantCulture));
 
             // The coroutine is started by name, so renaming PostGameData breaks every post without
             // a compile error.
@@ -442,8 +441,8 @@ public class InternetIO_script : MonoBehaviour
 	{
 			WWWForm form = new WWWForm();
 			
-			// Float ToString depends on culture here, in the same way as the volume field.
-			form.AddField(GetKeywordStrings(PostKeywordEnum.ANSWERTIME), time.ToString());
+			// Written with a decimal point whatever the culture, as the volume field is.
+			form.AddField(GetKeywordStrings(PostKeywordEnum.ANSWERTIME), time.ToString(System.Globalization.CultureInfo.InvariantCulture));
 			
 			s_InternetIO_script.StartCoroutine("PostGameData", form);
 			
@@ -597,11 +596,13 @@ public class InternetIO_script : MonoBehaviour
 		form.AddField(GetKeywordStrings(PostKeywordEnum.CLASSID), classID);
 		form.AddField(GetKeywordStrings(PostKeywordEnum.GAMEID), studentID);
 		
-		string postUrl = "http://www.dorverix.com/UploadGameData.php";
+		string postUrl = "https://www.dorverix.com/UploadGameData.php";
 		WWW myWww = new WWW(postUrl, form);
 		
-		// Only waits for the request to finish. The server's reply and any error are ignored.
+		// Waits for the request to finish. Errors are only logged; a failed post is not retried.
 		yield return myWww;
+		if (myWww.error != null)
+			Debug.Log(myWww.error);
 	}
 	
 		//picture stuff
@@ -640,7 +641,7 @@ public class InternetIO_script : MonoBehaviour
 	form.AddBinaryData("fileUpload", bytes, "ScreenShot.png", "multipart/form-data");
 
 	// Upload to a cgi script
-	string uploadURL = "http://www.dorverix.com/UploadScreenshots.php";
+	string uploadURL = "https://www.dorverix.com/UploadScreenshots.php";
 	WWW w = new WWW(uploadURL, form);
 	yield return w;
 	// Errors are only logged; a failed upload is not retried.

@@ -26,6 +26,17 @@ public class SaveGameTests : GameTest
 		Assert.Equal(4, FileIO_script.GetLowestIncompleteTimeser());
 		Assert.Equal(0.25f, FileIO_script.GetCurrentOptions().volume);
 		Assert.Equal("TAFileIOVersion0x0005", File.ReadAllLines(Path.Combine(SaveDir, "SavedGames", "Home", "hm0.txt"))[0]);
+
+		// A file that fails to parse part way loads no game, and nothing is saved over it.
+		FileIO_script.CloseGame();
+		string path = Path.Combine(SaveDir, "SavedGames", "Home", "hm0.txt");
+		string[] lines = File.ReadAllLines(path);
+		lines[3] = "wide";
+		File.WriteAllLines(path, lines);
+		FileIO_script.LoadHomeGame(0);
+		Assert.False(FileIO_script.GameInPlay());
+		FileIO_script.CloseGame();
+		Assert.Equal(lines, File.ReadAllLines(path));
 	}
 
 	[Fact]

@@ -4,20 +4,25 @@ using System.IO;
 using System.Net;
 using System.Net.Sockets;
 using System.Runtime.CompilerServices;
+using System.Security.Cryptography;
+using System.Security.Cryptography.X509Certificates;
 using System.Text;
 using System.Threading;
 using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// The server stand-in, run on 127.0.0.1 at a free port that http_proxy points the game's
-/// requests at.
+/// The server stand-in, run on 127.0.0.1 at a free port that http_proxy and https_proxy point the
+/// game's requests at. Its https certificate, for the game's host, is trusted for the test run.
 /// </summary>
 public sealed class ServerStandIn : IDisposable
 {
 	static int port;
 	readonly Process server;
 	readonly StringBuilder printed = new StringBuilder();
+	readonly X509Certificate2 certificate;
+	readonly X509Store trusted = new X509Store(StoreName.Root, StoreLocation.CurrentUser);
+	readonly string certificateFile = Path.GetTempFileName();
 
 	[ModuleInitializer]
 	internal static void PointTheProxyHere()
@@ -27,13 +32,22 @@ public sealed class ServerStandIn : IDisposable
 		port = ((IPEndPoint)probe.LocalEndpoint).Port;
 		probe.Stop();
 		Environment.SetEnvironmentVariable("http_proxy", "http://127.0.0.1:" + port);
+		Environment.SetEnvironmentVariable("https_proxy", "http://127.0.0.1:" + port);
 	}
 
 	public ServerStandIn()
 	{
 		string config = Path.GetFileName(Path.GetDirectoryName(AppContext.BaseDirectory.TrimEnd('/')));
 		string dll = Path.Combine(AppContext.BaseDirectory, "../../../../../stubs/Server/bin", config, "net10.0/Server.dll");
-		server = Process.Start(new ProcessStartInfo("dotnet", "\"" + dll + "\" " + port) { RedirectStandardOutput = true });
+		CertificateRequest request = new CertificateRequest("CN=www.dorverix.com", RSA.Create(2048), HashAlgorithmName.SHA256, RSASignaturePadding.Pkcs1);
+		SubjectAlternativeNameBuilder names = new SubjectAlternativeNameBuilder();
+		names.AddDnsName("www.dorverix.com");
+		request.CertificateExtensions.Add(names.Build());
+		certificate = request.CreateSelfSigned(DateTimeOffset.Now.AddDays(-1), DateTimeOffset.Now.AddDays(1));
+		File.WriteAllBytes(certificateFile, certificate.Export(X509ContentType.Pkcs12));
+		trusted.Open(OpenFlags.ReadWrite);
+		trusted.Add(certificate);
+		server = Process.Start(new ProcessStartInfo("dotnet", "\"" + dll + "\" " + port + " \"" + certificateFile + "\"") { RedirectStandardOutput = true });
 		server.OutputDataReceived += (sender, e) => { lock (printed) printed.AppendLine(e.Data); };
 		server.BeginOutputReadLine();
 		WaitFor("Now listening");
@@ -61,6 +75,9 @@ public sealed class ServerStandIn : IDisposable
 	{
 		server.Kill();
 		server.WaitForExit();
+		trusted.Remove(certificate);
+		trusted.Close();
+		File.Delete(certificateFile);
 	}
 }
 
@@ -96,7 +113,7 @@ public class WebTests : GameTest, IClassFixture<ServerStandIn>
 		FileIO_script.LoadHomeGame(0);
 		string ids = "SchoolID=" + InternetIO_script.GetSchoolID() + "\n  ClassID=" + InternetIO_script.GetClassID() + "\n  GameID=" + InternetIO_script.GetStudentID();
 		FileIO_script.SetWhichCheckpointReached(3);
-		server.WaitFor("Checkpoint=3\n  " + ids + "\n");
+		server.WaitFor("POST https://www.dorverix.com/UploadGameData.php\n  Checkpoint=3\n  " + ids + "\n");
 
 		InternetIO_script.s_InternetIO_script.ReceiveTheGame("game 1");
 		FileIO_script.IncrementFactPair_Attempts(6, 7);
@@ -107,7 +124,7 @@ public class WebTests : GameTest, IClassFixture<ServerStandIn>
 	public void ScreenShotIsUploadedAsAPngOfTheScreen()
 	{
 		InternetIO_script.UploadScreenShot();
-		server.WaitFor("fileUpload: ScreenShot.png, ");
+		server.WaitFor("POST https://www.dorverix.com/UploadScreenshots.php\n  fileUpload: ScreenShot.png, ");
 		server.WaitFor(" bytes, PNG 1024x768\n");
 		Assert.True(SpinWait.SpinUntil(() => { Engine.Frame(FrameTime); return output.ToString().Contains("Finished Uploading Screenshot"); }, 5000));
 	}
