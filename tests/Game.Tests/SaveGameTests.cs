@@ -25,11 +25,11 @@ public class SaveGameTests : GameTest
 		Assert.Equal(1, FileIO_script.currentGame.factPairs[6, 7].successes);
 		Assert.Equal(4, FileIO_script.GetLowestIncompleteTimeser());
 		Assert.Equal(0.25f, FileIO_script.GetCurrentOptions().volume);
-		Assert.Equal("TAFileIOVersion0x0005", File.ReadAllLines(Path.Combine(SaveDir, "SavedGames", "Home", "hm0.txt"))[0]);
+		string path = Path.Combine(SaveDir, "SavedGames", "Home", "hm0.txt");
+		Assert.Equal("TAFileIOVersion0x0005", File.ReadAllLines(path)[0]);
 
 		// A file that fails to parse part way loads no game, and nothing is saved over it.
 		FileIO_script.CloseGame();
-		string path = Path.Combine(SaveDir, "SavedGames", "Home", "hm0.txt");
 		string[] lines = File.ReadAllLines(path);
 		lines[3] = "wide";
 		File.WriteAllLines(path, lines);
