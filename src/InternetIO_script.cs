@@ -451,9 +451,9 @@ public class InternetIO_script : MonoBehaviour
 	//"FactPair" -- attempts
 	public static void PostFactPair_Attempts(int timeser, int timesee, int attempts)
 	{
-		_PFP1(timeser, timesee, attempts);
+		_PostFactPair_Attempts(timeser, timesee, attempts);
 	}
-	protected static void _PFP1(int timeser, int timesee, int attempts)
+	protected static void _PostFactPair_Attempts(int timeser, int timesee, int attempts)
 	{
 			WWWForm form = new WWWForm();
 			
@@ -470,9 +470,9 @@ public class InternetIO_script : MonoBehaviour
 	//"FactPair" -- successes
 	public static void PostFactPair_Successes(int timeser, int timesee, int successes)
 	{
-		_PFP2(timeser, timesee, successes);
+		_PostFactPair_Successes(timeser, timesee, successes);
 	}
-	protected static void _PFP2(int timeser, int timesee, int successes)
+	protected static void _PostFactPair_Successes(int timeser, int timesee, int successes)
 	{
 			WWWForm form = new WWWForm();
 			
@@ -488,9 +488,9 @@ public class InternetIO_script : MonoBehaviour
 	//"FactPair" -- completed
 	public static void PostFactPair_Completed(int timeser, int timesee, int completed)
 	{
-		_PFP3(timeser, timesee, completed);
+		_PostFactPair_Completed(timeser, timesee, completed);
 	}
-	protected static void _PFP3(int timeser, int timesee, int completed)
+	protected static void _PostFactPair_Completed(int timeser, int timesee, int completed)
 	{
 			WWWForm form = new WWWForm();
 			
@@ -506,9 +506,9 @@ public class InternetIO_script : MonoBehaviour
 	//"TimeserStat" -- numMinutes
 	public static void PostTimeserStat_MinutesOnTimeser(int timeser, int numMinutes)
 	{
-		_PTS1(timeser, numMinutes);
+		_PostTimeserStat_MinutesOnTimeser(timeser, numMinutes);
 	}
-	protected static void _PTS1(int timeser, int numMinutes)
+	protected static void _PostTimeserStat_MinutesOnTimeser(int timeser, int numMinutes)
 	{
 			WWWForm form = new WWWForm();
 			
@@ -524,9 +524,9 @@ public class InternetIO_script : MonoBehaviour
 	//"TimeserStat" -- attempts
 	public static void PostTimeserStat_Attempts(int timeser, int numAttempts)
 	{
-		_PTS2(timeser, numAttempts);
+		_PostTimeserStat_Attempts(timeser, numAttempts);
 	}
-	protected static void _PTS2(int timeser, int numAttempts)
+	protected static void _PostTimeserStat_Attempts(int timeser, int numAttempts)
 	{
 			WWWForm form = new WWWForm();
 			
@@ -540,9 +540,9 @@ public class InternetIO_script : MonoBehaviour
 	//"TimeserStat" -- challenges
 	public static void PostTimeserStat_Challenges(int timeser, int numChallenges)
 	{
-		_PTS3(timeser, numChallenges);
+		_PostTimeserStat_Challenges(timeser, numChallenges);
 	}
-	protected static void _PTS3(int timeser, int numChallenges)
+	protected static void _PostTimeserStat_Challenges(int timeser, int numChallenges)
 	{
 			WWWForm form = new WWWForm();
 			
@@ -556,9 +556,9 @@ public class InternetIO_script : MonoBehaviour
 	//"TimeserStat" -- finished
 	public static void PostTimeserStat_Finished(int timeser, int finished)
 	{
-		_PTS4(timeser, finished);
+		_PostTimeserStat_Finished(timeser, finished);
 	}
-	protected static void _PTS4(int timeser, int finished)
+	protected static void _PostTimeserStat_Finished(int timeser, int finished)
 	{
 			WWWForm form = new WWWForm();
 			
@@ -572,9 +572,9 @@ public class InternetIO_script : MonoBehaviour
 	//"TimeserStat" -- skip
 	public static void PostTimeserStat_Skip(int timeser, int skip)
 	{
-		_PTS5(timeser, skip);
+		_PostTimeserStat_Skip(timeser, skip);
 	}
-	protected static void _PTS5(int timeser, int skip)
+	protected static void _PostTimeserStat_Skip(int timeser, int skip)
 	{
 			WWWForm form = new WWWForm();
 			
