@@ -168,8 +168,8 @@ public class AnswerInput_script : MonoBehaviour {
 			answer3.renderer.material.mainTexture = answerBlue;
 			
 			// show cursor
-			int thisSec = (int)(Time.time * 2);
-			if (thisSec % 2 > 0) {
+			int thisHalfSecond = (int)(Time.time * 2);
+			if (thisHalfSecond % 2 > 0) {
 				// show digit
 				PlaceDigit(10,currentDigit);
 				

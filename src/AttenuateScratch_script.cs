@@ -63,10 +63,10 @@ public class AttenuateScratch_script : MonoBehaviour {
 			
 			// Squared distance over squared radius: 1 at the rim, 0.25 at half radius. Avoids a
 			// square root for every volume.
-			float thisRadiusSqrt = (scratchWrapper.transform.position - thisAVA.position).sqrMagnitude / (thisAVA.radius * thisAVA.radius);
+			float thisRatioSquared = (scratchWrapper.transform.position - thisAVA.position).sqrMagnitude / (thisAVA.radius * thisAVA.radius);
 			
-			if (thisRadiusSqrt < closest) {
-				closest = thisRadiusSqrt;
+			if (thisRatioSquared < closest) {
+				closest = thisRatioSquared;
 				closestAVA = thisAVA;
 			}
 		}

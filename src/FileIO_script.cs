@@ -802,9 +802,9 @@ public class FileIO_script : MonoBehaviour
         {
             return -1;
         }
-        int baseOne = UnityEngine.Random.Range(0,listCount);
+        int randomIdx = UnityEngine.Random.Range(0,listCount);
 
-        return (int)repeatTimeseeThatWasPassedOff[baseOne];
+        return (int)repeatTimeseeThatWasPassedOff[randomIdx];
     }    
 
 
