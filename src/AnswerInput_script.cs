@@ -506,7 +506,7 @@ public class AnswerInput_script : MonoBehaviour {
 		}
 		
 		int singles = number % 10;
-		int tens = (int) (number / 10);
+		int tens = number / 10;
 		
 		PlaceDigit(singles,digit1);
 		if (tens > 0 || does100) {

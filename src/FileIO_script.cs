@@ -966,7 +966,7 @@ public class FileIO_script : MonoBehaviour
         
         try
         {
-            currentPathAndFilename = string.Copy(pathAndFilename);
+            currentPathAndFilename = pathAndFilename;
 
             using StreamReader streamReader = File.OpenText(pathAndFilename);
             
@@ -1718,7 +1718,7 @@ public class FileIO_script : MonoBehaviour
             // The Finder's folder metadata file would otherwise be listed as a student game.
             if (s == ".DS_Store") continue;
             
-            tempList.Add(fullPathNames[t].Substring(subDir.Length + 1, fullPathNames[t].Length - subDir.Length - 1));
+            tempList.Add(s);
         }
         
         tempList.Sort();
